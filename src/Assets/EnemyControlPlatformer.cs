@@ -11,6 +11,7 @@ public class EnemyControlPlatformer : MonoBehaviour {
 
 	public Texture2D indicatorAttack;
 	private Texture2D indicator;
+	private bool indicatorActive = true;
 
 	private int state;
 	private bool tagged;
@@ -32,7 +33,7 @@ public class EnemyControlPlatformer : MonoBehaviour {
 
 	private void OnGUI() {
 		Vector3 pos = Camera.main.WorldToScreenPoint(transform.position);
-		if(indicator) {
+		if(indicator && indicatorActive) {
 			GUI.Label(new Rect(pos.x - 15,Screen.height-pos.y-50,30,30),indicator);
 			if(state == States.STATE_ATTACK) {
 				GUI.Label(new Rect(pos.x - 15,Screen.height-pos.y-50,30,30),indicatorAttack);
@@ -120,6 +121,9 @@ public class EnemyControlPlatformer : MonoBehaviour {
 		if(!isDead()) {
 			state = newState;
 		}
+	}
+	public void setIndicatorActive(bool newActive) {
+		indicatorActive = newActive;
 	}
 	public int getState() {
 		return state;

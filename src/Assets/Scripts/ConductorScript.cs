@@ -287,7 +287,7 @@ public class ConductorScript : MonoBehaviour {
 	}
 	
 	public void performEvent(TimelineEvent tlEvent) {
-		int iEvent = currentEvent.getEvent();
+		int iEvent = tlEvent.getEvent();
 		switch(iEvent) {
 			case 2: //EVENT_MODERATE
 				handOutStates = tlEvent.getParameter() == 1;
@@ -339,6 +339,15 @@ public class ConductorScript : MonoBehaviour {
 			case 304: //EVENT_ATTACK_TORNADO_END
 				PC.SendMessage("endTornadoAttack");
 				PC.SendMessage("checkTornadoAttack");
+				break;
+			case 101: //EVENT_SLASH_ATTACK_ON
+				iLightningAttack++;
+				break;
+			case 102: //EVENT_SLASH_ATTACK_OFF
+				iLightningAttack--;
+				if(iLightningAttack < 0) {
+					iLightningAttack = 0;
+				}
 				break;
 			case 201: //EVENT_SMASH_ATTACK_START
 				iSmashAttack++;

@@ -31,6 +31,7 @@ public class CreatureControl : MonoBehaviour
 	private				float         	verticalGravityMax	= -6;
 	
 	private				GameObject		caller				= null;
+	private				GameObject		spawnPoint;
 	private				Vector3			moveDirection 		= new Vector3();
 	
 	public				static float	distanceAttack		= 1.5f;
@@ -151,7 +152,7 @@ public class CreatureControl : MonoBehaviour
 		this.increaseSpeed				= increaseSpeed;		
 	}
 	
-	public void setMoveTo(GameObject wp, float increaseSpeed, float targetSpeed, GameObject caller)
+	public void setMoveTo(GameObject wp, float increaseSpeed, float targetSpeed, GameObject caller = null)
 	{
 		if (isDead ())
 			return;
@@ -210,6 +211,16 @@ public class CreatureControl : MonoBehaviour
 	{
 		state = States.STATE_DEAD;
 		SendMessage("isMoving", false);
+	}
+	
+	public void setVerticalSpeed(float verticalSpeed)
+	{
+		this.verticalSpeed				= verticalSpeed;
+	}
+	
+	public void setSpawnPoint(GameObject spawnPoint)
+	{
+		this.spawnPoint					= spawnPoint;
 	}
 	
 	public bool isDead()
