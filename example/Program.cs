@@ -10,6 +10,10 @@ public static class Game {
 	public static void start(string scene) {
 		Screen.width = 1024;
 		Screen.height = 768;
+		Time.timeScale = 1;
+		Host.axes.Clear();
+		Host.mousePosition = Vector3.zero;
+		Array.Clear(Host.mouseButtons);
 		Host.Seed(1);
 		Host.levelBuilder = level => {
 			Debug.Log("level " + level + ": " + Scenes.names[level]);

@@ -78,6 +78,8 @@ public static class Scenes {
 		enemy.AddComponent<CreatureControl>();
 		enemy.AddComponent<CreatureAnimation>();
 		enemy.AddComponent<Animation>();
+		enemy.AddComponent<CreatureRagdoll>().jointNames = new string[0];
+		enemy.GetComponent<CreatureRagdoll>().joints = new GameObject[0];
 		if (platformer) {
 			enemy.AddComponent<CreatureGravity>();
 			EnemyControlPlatformer control = enemy.AddComponent<EnemyControlPlatformer>();
@@ -89,8 +91,6 @@ public static class Scenes {
 		Light light = highlight.AddComponent<Light>();
 		light.intensity = 0;
 		enemy.AddComponent<EnemyAnimation>();
-		enemy.AddComponent<CreatureRagdoll>().jointNames = new string[0];
-		enemy.GetComponent<CreatureRagdoll>().joints = new GameObject[0];
 		EnemyControl enemyControl = enemy.AddComponent<EnemyControl>();
 		enemyControl.marker = marker;
 		enemyControl.highLight = light;

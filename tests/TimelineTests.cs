@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 public class TimelineTests {
 	private static List<TimelineEvent> events(TimelineEvent first) {
 		List<TimelineEvent> list = new List<TimelineEvent>();

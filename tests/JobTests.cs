@@ -1,0 +1,87 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// One test a job of the game, each through the scene that the example builds.
+public class JobTests {
+	[Fact]
+	public void mainMenuDriftsAnimatesAndPlayLoadsTheSong() {
+		Play.start("menu");
+		MainMenu menu = Camera.main.GetComponent<MainMenu>();
+		Vector3 start = menu.transform.position;
+		Game.run(6);
+		Assert.Equal(menu.cameraWP[2], menu.currentCameraWP);
+		Assert.Equal(menu.cameraWP[1].transform.position.z, menu.transform.position.z, 0);
+		Assert.True(menu.transform.position.x > start.x + 1);
+		Assert.Contains(new string[] { "attack", "beat0", "beat1", "beat2", "beat3", "beat4" }, clip => menu.PC.animation.IsPlaying(clip));
+		GlobalSettings.currentSong = null;
+		Assert.Null(Game.command("press Play game"));
+		Play.until(() => Application.loadedLevel == 1, 2);
+		Assert.Equal("Prototype", GlobalSettings.currentSong);
+		Assert.Equal("Rhythm Blade - Track One Test", GlobalSettings.currentMP3);
+	}
+
+	[Fact]
+	public void songLevelCountsDownAnnouncesSpawnsAndEndsBackAtTheMenu() {
+		Play.start("prototype");
+		Play.until(() => Play.conductor.playing, 2);
+		Game.run(0.02f);
+		Assert.Contains(Host.drawn, d => d.image != null && d.image.name == "countdown3");
+		Play.until(() => Play.songTime > 0.52f);
+		Assert.Contains("Thanks for trying out the prototype. Here's some quick tips.", Play.texts());
+		Play.until(() => Play.songTime > 5.1f);
+		Assert.Contains("Move with the keyboard arrows or WASD\nAttack with the left mouse button.", Play.texts());
+		Assert.True(Play.enemies.Length >= 5);
+		Play.until(() => Play.songTime > 20.3f);
+		Assert.Contains(Host.drawn, d => d.image != null && d.image.name == "katana6");
+		Play.until(() => Play.songTime > 20.8f);
+		Assert.Contains(Host.drawn, d => d.rect.y == 75 && d.rect.height == Screen.height - 75);
+		Play.until(() => Play.songTime > 45.1f);
+		Assert.Equal("", Play.conductor.announcement);
+		Play.until(() => Play.songTime > 90.1f);
+		Assert.Equal(States.STATE_IDLE, Play.player.GetComponent<CreatureControl>().getState());
+		Vector3 stopped = Play.player.transform.position;
+		Game.command("move 1 0 1");
+		Assert.Equal(stopped, Play.player.transform.position);
+		ScoreBoard board = Play.conductor.GetComponent<ScoreBoard>();
+		int shown = Play.score();
+		Play.until(() => Application.loadedLevel == 0, 10);
+		Assert.Equal(new List<int> { shown }, board.scores);
+		Assert.Contains("Score submitted: " + shown, Play.log);
+	}
+
+	[Fact]
+	public void noteTrackLaysColouredNotesFollowsTheSongAndGoesOnRestart() {
+		Play.start("prototype");
+		Play.until(() => Play.conductor.playing, 2);
+		TimelineManager manager = Play.conductor.timelinemanager.GetComponent<TimelineManager>();
+		List<Light> notes = new List<Light>(manager.timelineParent.GetComponentsInChildren<Light>());
+		notes.RemoveAt(0);
+		int attacks = 0;
+		for (TimelineEvent e = Play.conductor.getTimeline().getAttacks(); e != null; e = e.next) {
+			attacks += e.getEvent() == Events.EVENT_DUMMY ? 0 : 1;
+		}
+		Assert.Equal(attacks, notes.Count);
+		Assert.Equal(new Color(0.1f, 0.9f, 0.1f), notes[0].color);
+		Assert.Equal(new Color(0.9f, 0.9f, 0.1f), notes[notes.Count - 1].color);
+		Play.until(() => Play.songTime > 4);
+		Assert.Equal(35, manager.transform.eulerAngles.x, 1);
+		Assert.Equal(5 + Play.songTime * 4.5f, manager.transform.position.x, 1);
+		Play.until(() => Play.songTime > 20.85f);
+		Play.clickOn(Play.enemies[0]);
+		Assert.Equal(0, notes[0].intensity);
+		Assert.Equal(1, notes[0].GetComponentInChildren<ParticleEmitter>().particleCount);
+		Light tornado = notes.Find(n => n.color.Equals(new Color(0.9f, 0.9f, 0.1f)));
+		Play.until(() => Play.songTime > 35);
+		Assert.Equal(0, tornado.intensity);
+		Play.conductor.performEvent(new TimelineEvent(0, Events.EVENT_GOTO_TIME));
+		Assert.Equal(1, notes[0].intensity);
+		Assert.Equal(0, Play.songTime);
+		Game.command("press Begin");
+		Game.run(0.6f);
+		Assert.False(notes[0].gameObject);
+		Game.command("press Restart");
+		Assert.Null(manager.timelineParent);
+		Assert.False(Play.conductor.playing);
+	}
+}
