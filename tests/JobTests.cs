@@ -84,4 +84,123 @@ public class JobTests {
 		Assert.Null(manager.timelineParent);
 		Assert.False(Play.conductor.playing);
 	}
+
+	private static GameObject attacker() {
+		return System.Array.Find(Play.enemies, e => e.GetComponent<EnemyControl>().isAttacking());
+	}
+
+	[Fact]
+	public void playerMovesRelativeToTheCameraAndBlocksAnEnemysHit() {
+		Play.start("prototype");
+		Play.until(() => Play.conductor.playing, 2);
+		GameObject pc = Play.player;
+		Vector3 start = pc.transform.position;
+		Game.command("move 1 0 1");
+		Vector3 moved = pc.transform.position - start;
+		Assert.True(moved.magnitude > 5 && moved.normalized.x > 0.9f);
+		Assert.True(Vector3.Dot(pc.transform.TransformDirection(Vector3.forward), moved.normalized) > 0.9f);
+		start = pc.transform.position;
+		Vector3 away = start - Camera.main.transform.position;
+		away.y = 0;
+		Game.command("move 0 1 1");
+		moved = pc.transform.position - start;
+		Assert.True(moved.magnitude > 5 && Vector3.Dot(moved.normalized, away.normalized) > 0.9f);
+		Play.until(() => attacker() != null, 15);
+		CreatureControl attack = attacker().GetComponent<CreatureControl>();
+		Host.mouseButtons[1] = true;
+		Play.until(() => attack.getState() == States.STATE_SURROUND, 5);
+		Host.mouseButtons[1] = false;
+		Assert.DoesNotContain("Speler is geraakt!", Play.log);
+	}
+
+	[Fact]
+	public void threeHitsOnAnEnemyKillItForTwoHundred() {
+		Play.start("prototype");
+		Play.until(() => Play.songTime > 1);
+		GameObject enemy = Play.enemies[0];
+		EnemyControl control = enemy.GetComponent<EnemyControl>();
+		Play.clickOn(enemy);
+		Play.until(() => control.getHP() < 3, 2);
+		Assert.Equal(2, control.getHP());
+		Assert.True(enemy.animation.IsPlaying("hit"));
+		Assert.Equal(0, Play.score());
+		Play.clickOn(enemy);
+		Play.until(() => control.getHP() < 2, 2);
+		Play.clickOn(enemy);
+		Play.until(() => control.isDead(), 2);
+		Game.run(0.02f);
+		Assert.Equal("Untagged", enemy.tag);
+		Assert.False(enemy.GetComponent<CreatureAnimation>().animate);
+		Assert.Equal(200, Play.score());
+		Assert.Contains("200", Play.texts());
+		Assert.True(Play.conductor.decreasePower(1));
+		Assert.False(Play.conductor.decreasePower(1));
+		Game.run(5);
+		Assert.False(enemy);
+	}
+
+	[Fact]
+	public void smashInItsWindowKillsTheEnemiesInFront() {
+		Play.start("prototype");
+		Play.startSongAt(37);
+		Play.until(() => Play.songTime > 37.8f);
+		GameObject[] placed = Play.enemiesAt(Vector3.forward * 6, Vector3.forward * 12 + Vector3.right * 2, Vector3.forward * -5);
+		int before = Play.enemies.Length;
+		Game.command("click");
+		int killed = before - Play.enemies.Length;
+		Assert.True(placed[0].GetComponent<EnemyControl>().isDead());
+		Assert.True(placed[1].GetComponent<EnemyControl>().isDead());
+		Assert.False(placed[2].GetComponent<EnemyControl>().isDead());
+		Assert.Equal(400 * killed, Play.score());
+	}
+
+	[Fact]
+	public void anEnemyHandedAnAttackRunsInAndCostsTheUnblockedPlayer() {
+		Play.start("prototype");
+		Play.until(() => attacker() != null, 15);
+		GameObject enemy = attacker();
+		Game.run(0.02f);
+		Assert.Contains("\"", Play.texts());
+		Play.until(() => enemy.GetComponent<CreatureControl>().getState() == States.STATE_SURROUND, 5);
+		Game.run(0.02f);
+		Assert.Contains("Speler is geraakt!", Play.log);
+		Assert.Contains("-1000", Play.texts());
+		Assert.Equal(0, Play.score());
+	}
+
+	[Fact]
+	public void directorsSpawnTheirEnemies() {
+		Play.start("prototype");
+		Play.conductor.spawnEnemies = false;
+		Game.run(0.02f);
+		GameObject[] points = GameObject.FindGameObjectsWithTag("EnemySpawn");
+		Assert.All(points, p => Assert.Equal("EnemyWaiting", p.GetComponent<EnemyArrival>().getEnemy().tag));
+		Play.conductor.director.SendMessage("beat");
+		Assert.Contains(new string[] { "beat0", "beat1", "beat2", "beat3", "beat4" }, clip => points[0].GetComponent<EnemyArrival>().getEnemy().animation.IsPlaying(clip));
+		Play.conductor.director.SendMessage("spawnEnemy");
+		EnemyArrival emptied = System.Array.Find(points, p => p.GetComponent<EnemyArrival>().getEnemy() == null).GetComponent<EnemyArrival>();
+		Assert.Single(Play.enemies);
+		Game.run(5.02f);
+		Assert.Equal("EnemyWaiting", emptied.getEnemy().tag);
+
+		Play.start("road");
+		Game.run(0.02f);
+		Play.conductor.director.SendMessage("spawnEnemy");
+		Assert.Contains(GameObject.FindGameObjectsWithTag("EnemySpawn"), p => p.transform.position == Play.enemies[0].transform.position);
+		Assert.Equal(Camera.main.transform.rotation, Play.find<RoadCamera>().transform.rotation);
+
+		Play.start("default");
+		Play.find<directorDefault>().spawnAnEnemy = true;
+		Game.run(0.04f);
+		Assert.Single(Play.enemies);
+
+		Play.start("jump");
+		Game.run(0.02f);
+		Play.conductor.director.SendMessage("spawnEnemy");
+		GameObject jumper = Play.enemies[0];
+		Game.run(0.02f);
+		Assert.True(jumper.transform.position.y > 0);
+		Assert.True(jumper.GetComponent<CreatureGravity>().bActive);
+		Play.until(() => jumper.transform.position.y == 0, 3);
+	}
 }

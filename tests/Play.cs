@@ -20,6 +20,11 @@ public static class Play {
 	public static GameObject[] enemies { get { return GameObject.FindGameObjectsWithTag("Enemy"); } }
 	public static float songTime { get { return Camera.main.audio.time; } }
 
+	public static T find<T>() where T : Component {
+		GameObject go = System.Array.Find(Host.sceneObjects, o => o.GetComponent<T>() != null);
+		return go.GetComponent<T>();
+	}
+
 	public static void until(Func<bool> done, float seconds = 100) {
 		for (float t = 0; !done(); t += Game.frameTime) {
 			Assert.True(t < seconds, "timed out");
