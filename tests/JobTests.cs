@@ -203,4 +203,132 @@ public class JobTests {
 		Assert.True(jumper.GetComponent<CreatureGravity>().bActive);
 		Play.until(() => jumper.transform.position.y == 0, 3);
 	}
+
+	[Fact]
+	public void tutorialMenuRunsTheBasicMovementTutorialAndStartsTheOthers() {
+		Play.start("tutorial");
+		directorTutorial tutorial = Play.find<directorTutorial>();
+		Game.run(1);
+		Assert.Null(Game.command("press Basic movement"));
+		Game.run(4);
+		Assert.Contains("You have selected the 'basic movement' tutorial. Welcome.", Play.texts());
+		Game.command("press Next >>");
+		Game.command("move 1 0 1.5");
+		Assert.Equal(3, tutorial.iCurrentStep);
+		Game.command("move -1 0 1.5");
+		Game.command("press Next >>");
+		Game.run(2);
+		GameObject enemy = Play.enemies[0];
+		for (int step = 5; step <= 6; step++) {
+			while (tutorial.iCurrentStep < step) {
+				Play.clickOn(enemy);
+				Game.run(0.8f);
+			}
+		}
+		Assert.Equal(200, Play.score());
+		Game.run(5);
+		Assert.Equal(7, tutorial.iCurrentStep);
+		Game.command("press Done");
+		Assert.Equal(-1, tutorial.iCurrentTutorial);
+		Assert.Contains("Special Attacks", Play.texts());
+
+		Game.command("press Timing");
+		Game.command("press Next >>");
+		Game.command("press Next >>");
+		Assert.True(Play.conductor.playing);
+		Play.until(() => tutorial.iCurrentStep == 4, 25);
+		Assert.True(Play.conductor.isComboSpecialAttack());
+		Assert.Equal(0, Time.timeScale);
+		Game.command("press Next >>");
+		Assert.Equal(1, Time.timeScale);
+		Assert.Equal(5, tutorial.iCurrentStep);
+	}
+
+	[Fact]
+	public void songBuilderWritesEachClickAtTheSongTime() {
+		Play.start("songbuilder");
+		Game.run(0.1f);
+		Game.command("press Play");
+		Game.command("mouse 512 300");
+		Drawn button = Host.drawn.Find(d => d.kind == "button");
+		float shown = float.Parse(button.text.Substring(6), System.Globalization.CultureInfo.InvariantCulture);
+		Game.command("click");
+		Game.command("block 0");
+		Drawn text = Host.drawn.Find(d => d.kind == "textarea");
+		Assert.Equal(";" + (shown + 0.02f).ToString("0.###", System.Globalization.CultureInfo.InvariantCulture) + "-COMBO:;" + (shown + 0.06f).ToString("0.###", System.Globalization.CultureInfo.InvariantCulture) + "-TORNADO:", text.text);
+		Game.command("press " + Host.drawn.Find(d => d.kind == "button").text);
+		Assert.Equal("Play", Host.drawn.Find(d => d.kind == "button").text);
+	}
+
+	[Fact]
+	public void camerasLookBackAwayAndEaseAsTheyShould() {
+		Play.start("prototype");
+		Camera.main.SendMessage("playAudio");
+		Assert.True(Camera.main.audio.isPlaying);
+		Game.command("move 1 0 1");
+		Vector3 toPlayer = (Play.player.transform.position - Camera.main.transform.position).normalized;
+		Assert.True(Vector3.Dot(Camera.main.transform.TransformDirection(Vector3.forward), toPlayer) > 0.9999f);
+
+		Play.start("default");
+		Play.find<directorDefault>().spawnAnEnemy = true;
+		Game.run(0.04f);
+		GameObject enemy = Play.enemies[0];
+		Vector3 start = Camera.main.transform.position;
+		enemy.transform.position = Play.player.transform.position + new Vector3(40, 0, 0);
+		Game.run(0.5f);
+		Vector3 backed = Camera.main.transform.position - start;
+		Assert.True(Vector3.Dot(backed, Camera.main.transform.TransformDirection(Vector3.forward)) < -2);
+		enemy.transform.position = Play.player.transform.position;
+		start = Camera.main.transform.position;
+		Game.run(0.5f);
+		Assert.Equal(start, Camera.main.transform.position);
+
+		Play.start("tutorial");
+		CameraFocus focus = Play.find<CameraFocus>();
+		Game.run(0.1f);
+		Play.player.transform.position += new Vector3(10, 0, 0);
+		start = focus.transform.position;
+		Game.run(0.5f);
+		Assert.Equal(start + new Vector3(focus.fSpeed * 0.5f, 0, 0), focus.transform.position);
+		Game.run(2);
+		Assert.Equal(Play.player.transform.position, focus.transform.position);
+	}
+
+	[Fact]
+	public void effectsPlayOutAndAreRemovedAndSoundPitchAlternates() {
+		Play.start("prototype");
+		Game.run(0.1f);
+		PlayerControl control = Play.player.GetComponent<PlayerControl>();
+		GameObject timed = (GameObject) Object.Instantiate(control.timedAttackSFX, Play.player.transform.position, Quaternion.identity);
+		Game.run(0.02f);
+		Assert.Equal(0, timed.animation["attack"].speed);
+		Assert.Equal(0.1f, timed.animation["attack"].normalizedTime);
+		Game.run(0.46f);
+		Assert.True(timed);
+		Game.run(0.06f);
+		Assert.False(timed);
+
+		GameObject tornado = (GameObject) Object.Instantiate(control.tornadoAttackSFX, Play.player.transform.position, Quaternion.identity);
+		Game.run(0.5f);
+		Assert.True(tornado.transform.localScale.x > 1.2f);
+		Assert.NotEqual(0, tornado.transform.eulerAngles.y);
+		tornado.SendMessage("endTornadoVFX");
+		float size = tornado.transform.localScale.x;
+		Game.run(0.1f);
+		Assert.True(tornado.transform.localScale.x < size);
+		Play.until(() => !tornado, 5);
+
+		AudioSource audio = Play.player.audio;
+		PlayerSound sound = Play.player.GetComponent<PlayerSound>();
+		List<float> pitches = new List<float> { audio.pitch };
+		for (int i = 0; i < 6; i++) {
+			Play.player.SendMessage(i % 2 == 0 ? "playAttackSound" : "playComboSound");
+			pitches.Add(audio.pitch);
+			Assert.Contains(audio.clip, i % 2 == 0 ? sound.soundAttack : sound.soundCombo);
+		}
+		for (int i = 1; i < pitches.Count; i++) {
+			Assert.InRange(pitches[i], 0.8f, 1.2f);
+			Assert.True(i % 2 == 1 ? pitches[i] >= pitches[i - 1] : pitches[i] <= pitches[i - 1]);
+		}
+	}
 }
