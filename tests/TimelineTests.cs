@@ -21,8 +21,11 @@ public class TimelineTests {
 		for (int i = 1; i < list.Count; i++) {
 			Assert.True(list[i - 1].getSeconds() <= list[i].getSeconds());
 		}
-		TimelineEvent smash = list.Find(e => e.getEvent() == Events.EVENT_ATTACK_SMASH);
-		Assert.Contains(list, e => e.getEvent() == Events.EVENT_SMASH_ATTACK_START && Mathf.Abs(e.getSeconds() - (smash.getSeconds() - 0.25f)) < 0.001f);
-		Assert.Contains(list, e => e.getEvent() == Events.EVENT_SMASH_ATTACK_END && Mathf.Abs(e.getSeconds() - (smash.getSeconds() + 0.25f)) < 0.001f);
+		List<TimelineEvent> attacks = list.FindAll(e => e.getEvent() == Events.EVENT_ATTACK_BASIC || e.getEvent() == Events.EVENT_ATTACK_SMASH || e.getEvent() == Events.EVENT_ATTACK_TORNADO_START);
+		Assert.Equal(42, attacks.Count);
+		foreach (TimelineEvent attack in attacks) {
+			Assert.Contains(list, e => e.getEvent() == attack.getEvent() + 1 && Mathf.Abs(e.getSeconds() - (attack.getSeconds() - 0.25f)) < 0.001f);
+			Assert.Contains(list, e => e.getEvent() == attack.getEvent() + 2 && Mathf.Abs(e.getSeconds() - (attack.getSeconds() + 0.25f)) < 0.001f);
+		}
 	}
 }
