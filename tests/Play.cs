@@ -20,6 +20,14 @@ public static class Play {
 	public static GameObject[] enemies { get { return GameObject.FindGameObjectsWithTag("Enemy"); } }
 	public static float songTime { get { return Camera.main.audio.time; } }
 
+	public static List<TimelineEvent> events(TimelineEvent first) {
+		List<TimelineEvent> list = new List<TimelineEvent>();
+		for (TimelineEvent e = first; e != null; e = e.next) {
+			list.Add(e);
+		}
+		return list;
+	}
+
 	public static T find<T>() where T : Component {
 		GameObject go = System.Array.Find(Host.sceneObjects, o => o.GetComponent<T>() != null);
 		return go.GetComponent<T>();

@@ -4,14 +4,6 @@ using Xunit;
 
 // The rules, branches and error paths that the jobs rest on.
 public class RuleTests {
-	private static List<TimelineEvent> events(TimelineEvent first) {
-		List<TimelineEvent> list = new List<TimelineEvent>();
-		for (TimelineEvent e = first; e != null; e = e.next) {
-			list.Add(e);
-		}
-		return list;
-	}
-
 	private static List<float> secondsOf(List<TimelineEvent> list, int iEvent) {
 		return list.FindAll(e => e.getEvent() == iEvent).ConvertAll(e => (float) System.Math.Round(e.getSeconds(), 3));
 	}
@@ -25,7 +17,7 @@ public class RuleTests {
 		timeline.addEvent(new TimelineEvent(5.0f, Events.EVENT_ATTACK_COMBO, 1));
 		timeline.addEvent(new TimelineEvent(5.1f, Events.EVENT_ATTACK_COMBO, 1));
 		timeline.finishTimeline();
-		List<TimelineEvent> list = events(timeline.getFirst());
+		List<TimelineEvent> list = Play.events(timeline.getFirst());
 		Assert.Equal(new List<float> { 0.85f, 4.85f }, secondsOf(list, Events.EVENT_ATTACK_COMBO_START));
 		Assert.Equal(new List<float> { 1.35f, 5.35f }, secondsOf(list, Events.EVENT_ATTACK_COMBO_END));
 		Assert.Equal(new List<float> { 1.0f }, secondsOf(list, Events.EVENT_ATTACK_BLOCK_ENEMY));
@@ -41,7 +33,7 @@ public class RuleTests {
 		timeline.addEvent(new TimelineEvent(10, Events.EVENT_ATTACK_TORNADO_START, 1));
 		timeline.addEvent(new TimelineEvent(11, Events.EVENT_ATTACK_TORNADO_END, 1));
 		timeline.addEvent(new TimelineEvent(12, Events.EVENT_ATTACK_BASIC, 1));
-		List<TimelineEvent> attacks = events(timeline.getAttacks());
+		List<TimelineEvent> attacks = Play.events(timeline.getAttacks());
 		Assert.Equal(Events.EVENT_ATTACK_SMASH, attacks[0].getEvent());
 		List<TimelineEvent> notes = attacks.FindAll(e => e.getEvent() == Events.EVENT_ATTACK_TORNADO);
 		Assert.InRange(notes.Count, 20, 21);
@@ -81,7 +73,7 @@ public class RuleTests {
 		Assert.Equal(4, conductor.calculateModifier());
 		conductor.checkModifier();
 		Assert.Equal(1, conductor.calculateModifier());
-		TimelineEvent next = events(conductor.getTimeline().getFirst()).Find(e => e.getSeconds() >= conductor.getTimelineSeconds());
+		TimelineEvent next = Play.events(conductor.getTimeline().getFirst()).Find(e => e.getSeconds() >= conductor.getTimelineSeconds());
 		int before = Play.score();
 		conductor.increaseScore(1000, true);
 		Game.run(0.02f);
@@ -118,7 +110,7 @@ public class RuleTests {
 		Assert.False(c.isComboSpecialAttack());
 		Assert.Equal(12, Play.songTime);
 		Game.run(0.02f);
-		Assert.Equal(15, events(c.getTimeline().getFirst()).Find(e => e.getSeconds() >= 12).getSeconds());
+		Assert.Equal(15, Play.events(c.getTimeline().getFirst()).Find(e => e.getSeconds() >= 12).getSeconds());
 		Play.until(() => Play.songTime > 15.1f);
 		Assert.Contains("The goal of the game is to unleash special attacks by timing your attacks to the song.", Play.texts());
 		Play.until(() => Play.songTime > 20.1f);
