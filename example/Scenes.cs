@@ -172,7 +172,9 @@ public static class Scenes {
 			roadCamera.AddComponent<RoadCamera>().mainCamera = cam;
 			make("Beat Sign", "Untagged", centre + new Vector3(0, 0, 30)).AddComponent<beatSign>();
 		} else if (scene == "default") {
-			director.AddComponent<directorDefault>().spawnObject = enemy;
+			directorDefault defaultDirector = director.AddComponent<directorDefault>();
+			defaultDirector.spawnObject = enemy;
+			defaultDirector.spawnAnEnemy = true;
 			cam.AddComponent<CharacterController>();
 			cam.AddComponent<MovingCamera>();
 		} else if (scene == "jump") {

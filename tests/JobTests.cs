@@ -74,12 +74,18 @@ public class JobTests {
 		Light tornado = notes.Find(n => n.color.Equals(new Color(0.9f, 0.9f, 0.1f)));
 		Play.until(() => Play.songTime > 35);
 		Assert.Equal(0, tornado.intensity);
-		Play.conductor.performEvent(new TimelineEvent(0, Events.EVENT_GOTO_TIME));
-		Assert.Equal(1, notes[0].intensity);
-		Assert.Equal(0, Play.songTime);
 		Game.command("press Begin");
 		Game.run(0.6f);
 		Assert.False(notes[0].gameObject);
+		Assert.True(Play.songTime < 0.2f);
+		Play.until(() => Play.songTime > 20.85f);
+		Light rebuilt = manager.getCurrentAttackEvent(Events.EVENT_ATTACK_BASIC).getGameObject().light;
+		Play.clickOn(Play.enemies[0]);
+		Assert.Equal(0, rebuilt.intensity);
+		Assert.Equal(1, rebuilt.GetComponentInChildren<ParticleEmitter>().particleCount);
+		Play.conductor.performEvent(new TimelineEvent(0, Events.EVENT_GOTO_TIME));
+		Assert.Equal(1, rebuilt.intensity);
+		Assert.Equal(0, Play.songTime);
 		Game.command("press Restart");
 		Assert.Null(manager.timelineParent);
 		Assert.False(Play.conductor.playing);
@@ -190,7 +196,6 @@ public class JobTests {
 		Assert.Equal(Camera.main.transform.rotation, Play.find<RoadCamera>().transform.rotation);
 
 		Play.start("default");
-		Play.find<directorDefault>().spawnAnEnemy = true;
 		Game.run(0.04f);
 		Assert.Single(Play.enemies);
 
@@ -270,7 +275,6 @@ public class JobTests {
 		Assert.True(Vector3.Dot(Camera.main.transform.TransformDirection(Vector3.forward), toPlayer) > 0.9999f);
 
 		Play.start("default");
-		Play.find<directorDefault>().spawnAnEnemy = true;
 		Game.run(0.04f);
 		GameObject enemy = Play.enemies[0];
 		Vector3 start = Camera.main.transform.position;

@@ -204,7 +204,7 @@ namespace UnityEngine
 		public float pitch = 1;
 		public bool isPlaying;
 
-		public void Play() { isPlaying = true; }
+		public void Play() { if (isPlaying) time = 0; isPlaying = true; }
 		public void Pause() { isPlaying = false; }
 		public void Stop() { isPlaying = false; time = 0; }
 	}

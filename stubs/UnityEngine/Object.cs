@@ -200,12 +200,11 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
+		// As in Unity 3.x, active is the object's own: the children of an inactive object are still searched.
 		private void collect<T>(List<T> found) where T : Component
 		{
-			if (!active)
-				return;
 			foreach (Component c in components) {
-				if (!c.destroyed && c is T)
+				if (active && !c.destroyed && c is T)
 					found.Add((T) c);
 			}
 			foreach (Transform child in transform.children)
