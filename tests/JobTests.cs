@@ -80,15 +80,18 @@ public class JobTests {
 		Assert.True(Play.songTime < 0.2f);
 		Play.until(() => Play.songTime > 20.85f);
 		Light rebuilt = manager.getCurrentAttackEvent(Events.EVENT_ATTACK_BASIC).getGameObject().light;
+		Assert.True(manager.timelineParent.active && rebuilt.gameObject.active);
 		Play.clickOn(Play.enemies[0]);
 		Assert.Equal(0, rebuilt.intensity);
 		Assert.Equal(1, rebuilt.GetComponentInChildren<ParticleEmitter>().particleCount);
 		Play.conductor.performEvent(new TimelineEvent(0, Events.EVENT_GOTO_TIME));
 		Assert.Equal(1, rebuilt.intensity);
 		Assert.Equal(0, Play.songTime);
+		Assert.True(Play.conductor.isBasicSpecialAttack());
 		Game.command("press Restart");
 		Assert.Null(manager.timelineParent);
 		Assert.False(Play.conductor.playing);
+		Assert.False(Play.conductor.isSpecialAttack());
 	}
 
 	private static GameObject attacker() {
@@ -188,6 +191,9 @@ public class JobTests {
 		Assert.Single(Play.enemies);
 		Game.run(5.02f);
 		Assert.Equal("EnemyWaiting", emptied.getEnemy().tag);
+		Play.conductor.minEnemies = points.Length + 2;
+		Play.conductor.spawnEnemies = true;
+		Assert.True(System.Threading.Tasks.Task.Run(() => Game.run(1.1f)).Wait(10000), "spawning hangs when every point is empty");
 
 		Play.start("road");
 		Game.run(0.02f);
@@ -218,10 +224,21 @@ public class JobTests {
 		Game.run(4);
 		Assert.Contains("You have selected the 'basic movement' tutorial. Welcome.", Play.texts());
 		Game.command("press Next >>");
-		Game.command("move 1 0 1.5");
+		Game.command("move 1 0 3");
 		Assert.Equal(3, tutorial.iCurrentStep);
-		Game.command("move -1 0 1.5");
+		Game.command("move -1 0 3");
+		List<GameObject> waiting = new List<GameObject>();
+		foreach (GameObject point in tutorial.spawnWP) {
+			if (point.GetComponent<EnemyArrival>().getEnemy()) {
+				waiting.Add(point.GetComponent<EnemyArrival>().getEnemy());
+				waiting[waiting.Count - 1].transform.position += Vector3.right * 2;
+			}
+		}
 		Game.command("press Next >>");
+		Game.run(0.1f);
+		Assert.Equal(4, tutorial.iCurrentStep);
+		Assert.Empty(Play.enemies);
+		waiting.ForEach(w => w.transform.position -= Vector3.right * 2);
 		Game.run(2);
 		GameObject enemy = Play.enemies[0];
 		for (int step = 5; step <= 6; step++) {
@@ -247,6 +264,29 @@ public class JobTests {
 		Game.command("press Next >>");
 		Assert.Equal(1, Time.timeScale);
 		Assert.Equal(5, tutorial.iCurrentStep);
+
+		Play.start("tutorial");
+		tutorial = Play.find<directorTutorial>();
+		Game.run(1);
+		Game.command("press Special Attacks");
+		Game.command("press Next >>");
+		Game.run(1);
+		Game.command("press Next >>");
+		Game.run(1);
+		Play.conductor.destroyAllEnemies();
+		Play.until(() => tutorial.iCurrentStep == 4, 1);
+		Game.command("press Next >>");
+		Game.run(2.1f);
+		Play.conductor.destroyAllEnemies();
+		Play.until(() => tutorial.iCurrentStep == 7, 1);
+		Game.command("press Next >>");
+		Game.command("press Next >>");
+		CreatureControl player = Play.player.GetComponent<CreatureControl>();
+		Play.until(() => Play.songTime > 56.02f, 10);
+		Play.until(() => {
+			Assert.False(System.Array.Exists(tutorial.spawnWP, w => player.currentTarget && w.GetComponent<EnemyArrival>().getEnemy() == player.currentTarget));
+			return tutorial.iCurrentStep == 11;
+		}, 5);
 	}
 
 	[Fact]

@@ -134,9 +134,12 @@ public class RuleTests {
 		c.setupSpecialAttack();
 		Assert.False(c.handOutStates);
 		Assert.All(enemies, e => Assert.Equal(States.STATE_IDLE, e.GetComponent<EnemyControl>().getState()));
+		Object.Destroy(enemies[0]);
+		Game.run(0.02f);
 		c.endSpecialAttack();
 		Assert.True(c.handOutStates);
-		Assert.Equal(states, new List<GameObject>(enemies).ConvertAll(e => e.GetComponent<EnemyControl>().getState()));
+		enemies = Play.enemies;
+		Assert.Equal(states.GetRange(1, enemies.Length), new List<GameObject>(enemies).ConvertAll(e => e.GetComponent<EnemyControl>().getState()));
 		c.endAllAttacks();
 		Assert.All(enemies, e => Assert.Equal(States.STATE_SURROUND, e.GetComponent<EnemyControl>().getState()));
 		Assert.Equal(enemies.Length, c.getNoEnemies());

@@ -87,6 +87,7 @@ public class ConductorScript : MonoBehaviour {
 	
 	private bool tempHandOutStates;
 	private int[] tempStates;
+	private GameObject[] tempEnemies;
 	private int debug;
 	
 	public Texture2D[,] indicatorTextures;
@@ -207,7 +208,7 @@ public class ConductorScript : MonoBehaviour {
 				enemyTimed = enemy;
 			}
 			isTimedEnemyAttack = false;
-			fNextAttack = Random.Range(3, 4);
+			fNextAttack = Random.Range(3.0f, 4.0f);
 		}
 		
 		//Spawn enemies
@@ -480,6 +481,9 @@ public class ConductorScript : MonoBehaviour {
 		iComboAttack = 0;
 		iTornadoAttack = 0;
 		iSmashAttack = 0;
+		iBlockAttack = 0;
+		iBasicAttack = 0;
+		iLightningAttack = 0;
 		
 		destroyAllEnemies();
 		
@@ -674,6 +678,7 @@ public class ConductorScript : MonoBehaviour {
 		GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 		
 		tempStates = new int[enemies.Length];
+		tempEnemies = enemies;
 		
 		for(int i = 0; i < enemies.Length; i++) {
 			EnemyControl enemy = enemies[i].GetComponent(typeof(EnemyControl)) as EnemyControl;
@@ -692,11 +697,11 @@ public class ConductorScript : MonoBehaviour {
 		
 		handOutStates = tempHandOutStates;
 		
-		GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
+		GameObject[] enemies = tempEnemies;
 		
 		for(int i = 0; i < enemies.Length; i++) {
-			EnemyControl enemy = enemies[i].GetComponent(typeof(EnemyControl)) as EnemyControl;
-			if(enemy.getState() != States.STATE_DEAD) {
+			EnemyControl enemy = enemies[i] ? enemies[i].GetComponent(typeof(EnemyControl)) as EnemyControl : null;
+			if(enemy && enemy.getState() != States.STATE_DEAD) {
 				enemy.setState(tempStates[i]);
 			}
 		}

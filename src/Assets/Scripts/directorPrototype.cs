@@ -51,8 +51,9 @@ public class directorPrototype : MonoBehaviour {
 	
 	private void spawnEnemy(){
 		bool hasSpawned = false;
+		int i = 0;
 	
-		while(!hasSpawned){
+		while(!hasSpawned && i++ < 30){
 			GameObject spawnWP = spawnPoints[Random.Range(0, spawnPoints.Length)];
 			EnemyArrival enemyArrival = spawnWP.GetComponent(typeof(EnemyArrival)) as EnemyArrival;
 			

@@ -156,6 +156,7 @@ public class directorTutorial : MonoBehaviour {
                 message = "To move around, hold the right mouse button.";
                 buttonNext = false;
                 fDistance = 0;
+                lastPosition = PC.transform.position;
                 setupPlayer();
             break;
             case 3:
@@ -168,7 +169,7 @@ public class directorTutorial : MonoBehaviour {
                 message = "Click on the enemy with the left mouse button to initiate an attack.";
                 enemy = spawnEnemy();
                 
-                enemycontrol = enemy.GetComponent(typeof(EnemyControl)) as EnemyControl;
+                enemycontrol = enemy ? enemy.GetComponent(typeof(EnemyControl)) as EnemyControl : null;
             break;
             
             case 5:
@@ -209,7 +210,10 @@ public class directorTutorial : MonoBehaviour {
             break;
             
             case 4:
-                if(enemycontrol.getHP() < 3){
+                if(!enemycontrol){
+                    enemy = spawnEnemy();
+                    enemycontrol = enemy ? enemy.GetComponent(typeof(EnemyControl)) as EnemyControl : null;
+                } else if(enemycontrol.getHP() < 3){
                     setupTutorialMovement(5);
                 }
             break;
@@ -270,6 +274,7 @@ public class directorTutorial : MonoBehaviour {
             
             case 5:
                 message = "To demonstrate...";
+                noAttacked = 0;
                 conductor.resumeGame();
                 buttonNext = false;
             break;
@@ -288,7 +293,7 @@ public class directorTutorial : MonoBehaviour {
                 PC.SendMessage("setCanMove", true);
                 conductor.destroyAllEnemies();
                 enemy = spawnEnemy();
-                enemycontrol = enemy.GetComponent(typeof(EnemyControl)) as EnemyControl;
+                enemycontrol = enemy ? enemy.GetComponent(typeof(EnemyControl)) as EnemyControl : null;
             break;
             
             case 8:
@@ -346,6 +351,11 @@ public class directorTutorial : MonoBehaviour {
             break;
             
             case 7:
+                if(!enemycontrol){
+                    enemy = spawnEnemy();
+                    enemycontrol = enemy ? enemy.GetComponent(typeof(EnemyControl)) as EnemyControl : null;
+                    break;
+                }
                 int iHP = enemycontrol.getHP();
 
                 if(iHP < 3 && iHP > 0){
@@ -409,6 +419,7 @@ public class directorTutorial : MonoBehaviour {
             
             case 5:
                 message = "Make sure that you are looking at a group of enemies. Then time your attack to the blue note.";
+                buttonNext = false;
                 conductor.playSoundOnBeat = false;
                 conductor.performEvent(new TimelineEvent(141.1f, Events.EVENT_GOTO_TIME, 1));
                 PC.SendMessage("setCanMove", true);
@@ -656,7 +667,7 @@ public class directorTutorial : MonoBehaviour {
 
 	private bool canSpawn(GameObject wp){ 
 		EnemyArrival enemyArrival = wp.GetComponent(typeof(EnemyArrival)) as EnemyArrival;
-		enemy = enemyArrival.getEnemy();
+		GameObject enemy = enemyArrival.getEnemy();
 		
 		if(enemy == null){
 			return false;

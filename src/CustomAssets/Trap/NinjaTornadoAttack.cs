@@ -21,7 +21,7 @@ public class NinjaTornadoAttack : MonoBehaviour {
 			float f = Random.Range(sizeSpeedMin, sizeSpeedMax) * Time.deltaTime;			
 			transform.localScale += new Vector3(f, f, f);
 		} else {
-			float f = Mathf.Min(Time.deltaTime * Random.Range(-1, 1), sizeMax);
+			float f = Mathf.Min(Time.deltaTime * Random.Range(-1.0f, 1.0f), sizeMax);
 			transform.localScale += new Vector3(f, f, f);
 		}
 	}

@@ -200,7 +200,7 @@ public class CreatureControl : MonoBehaviour
 	{
 		float		f	= 0;
 		
-
+		rotate.y	= transform.position.y;
 		transform.LookAt(rotate);
 		transform.rotation = new Quaternion(f, transform.rotation.y, transform.rotation.z, transform.rotation.w);
 

@@ -68,7 +68,7 @@ public class Timeline
 			}
 		}
 		
-		if (first != null) {
+		if (first != null && first.getSeconds() <= tle.getSeconds()) {
 			TimelineEvent 		tleCurrent				= first;
 			
 			while(tleCurrent.next != null && tleCurrent.next.getSeconds() < tle.getSeconds()) {
@@ -81,6 +81,7 @@ public class Timeline
 			tle.next		= tleTemp;
 		}
 		else  {
+			tle.next		= first;
 			first			= tle;
 			currentEvent	= first;
 		}
@@ -118,9 +119,12 @@ public class Timeline
 	
 		int			iCancel	= 0;
 		
-		while (currentEvent.getSeconds() < fSeconds && ++iCancel < 250) {
+		while (currentEvent != null && currentEvent.getSeconds() < fSeconds && ++iCancel < 250) {
 			currentEvent = currentEvent.next;
 		}		
+		
+		if (currentEvent == null)
+			return getNextEvent();
 		
 		return currentEvent;
 	}
@@ -170,8 +174,15 @@ public class Timeline
 				
 				for (float i = fStart; i < fEnd; i += 0.05f) {
 					TimelineEvent		temp = new TimelineEvent(i, Events.EVENT_ATTACK_TORNADO, 1);
-					timelineEnd.next = temp;
-					timelineEnd = timelineEnd.next;
+					
+					if (timeline != null) {
+						timelineEnd.next	= temp;
+					}
+					else  {
+						timeline			= temp;
+					}
+					
+					timelineEnd = temp;
 				}
 				
 				TimelineEvent	tornadoEndEvent = new TimelineEvent(fEnd, Events.EVENT_TORNADO_OFF, 1);

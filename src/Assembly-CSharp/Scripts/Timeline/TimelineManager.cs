@@ -70,6 +70,7 @@ public class TimelineManager : MonoBehaviour
 		
 		Debug.Log ("Test: " + Time.deltaTime);
 		
+		timelineEvent.active		= true;
 		timelineParent				= (GameObject) Instantiate(timelineEvent);
 		timelineLength				= 2;
 		

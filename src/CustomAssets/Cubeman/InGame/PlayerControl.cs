@@ -292,6 +292,7 @@ public class PlayerControl : MonoBehaviour {
 	private void endSlashAttack() {
 		SlashAttackVector vectorList = slashAttackVectors;
 		if (vectorList.length < 2) {
+			performingSlashAttack = false;
 			return;
 		}
 		
