@@ -193,7 +193,9 @@ public class JobTests {
 		Assert.Equal("EnemyWaiting", emptied.getEnemy().tag);
 		Play.conductor.minEnemies = points.Length + 2;
 		Play.conductor.spawnEnemies = true;
-		Assert.True(System.Threading.Tasks.Task.Run(() => Game.run(1.1f)).Wait(10000), "spawning hangs when every point is empty");
+		System.Threading.Thread spawning = new System.Threading.Thread(() => Game.run(1.1f)) { IsBackground = true };
+		spawning.Start();
+		Assert.True(spawning.Join(10000), "spawning hangs when every point is empty");
 
 		Play.start("road");
 		Game.run(0.02f);
