@@ -231,9 +231,10 @@ public class JobTests {
 		Game.command("move -1 0 3");
 		List<GameObject> waiting = new List<GameObject>();
 		foreach (GameObject point in tutorial.spawnWP) {
-			if (point.GetComponent<EnemyArrival>().getEnemy()) {
-				waiting.Add(point.GetComponent<EnemyArrival>().getEnemy());
-				waiting[waiting.Count - 1].transform.position += Vector3.right * 2;
+			GameObject w = point.GetComponent<EnemyArrival>().getEnemy();
+			if (w) {
+				waiting.Add(w);
+				w.transform.position += Vector3.right * 2;
 			}
 		}
 		Game.command("press Next >>");
