@@ -42,8 +42,8 @@ public class EnemyControl : MonoBehaviour {
 		}
 	}
 
-	private void prepareAttack(Vector2 v2a) {
-		vDirection = v2a;
+	private void prepareAttack(Vector2 newDirection) {
+		vDirection = newDirection;
 		tagged = true;
 		CC.setCurrentSpeed(attackSpeed);
 		indicator = conductor.requestIndicator((int)vDirection.x,(int)vDirection.y);

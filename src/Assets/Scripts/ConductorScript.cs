@@ -24,7 +24,7 @@ public class ConductorScript : MonoBehaviour {
 	private float fNextAttack;
 	private bool modifierIncreased;
 	private int iBasicAttack;
-	private int iLightningAttack;
+	private int iSlashAttack;
 	private int iModifierIncrease = 5;
 	private int iSmashAttack;
 	private int iTornadoAttack;
@@ -62,7 +62,7 @@ public class ConductorScript : MonoBehaviour {
 	private GUIStyle header;
 	private	GUIStyle textBox;
 	public GUIStyle announcementStyle;
-	private GUIStyle superAttackIndictatorStyle;
+	private GUIStyle superAttackIndicatorStyle;
 	
 	//Timeline
 	private Timeline timeline;
@@ -101,13 +101,13 @@ public class ConductorScript : MonoBehaviour {
 		header = new GUIStyle();
 		header.normal.background = UIHeader;
 		
-		superAttackIndictatorStyle = new GUIStyle();
-		superAttackIndictatorStyle.normal.background = UISuperAttackIndicator;
+		superAttackIndicatorStyle = new GUIStyle();
+		superAttackIndicatorStyle.normal.background = UISuperAttackIndicator;
 		
-		superAttackIndictatorStyle.border.left = 40;
-		superAttackIndictatorStyle.border.right = 40;
-		superAttackIndictatorStyle.border.top = 40;
-		superAttackIndictatorStyle.border.bottom = 40;
+		superAttackIndicatorStyle.border.left = 40;
+		superAttackIndicatorStyle.border.right = 40;
+		superAttackIndicatorStyle.border.top = 40;
+		superAttackIndicatorStyle.border.bottom = 40;
 		
 		textBox = new GUIStyle();
 		textBox.normal.background = UIBox;
@@ -186,7 +186,7 @@ public class ConductorScript : MonoBehaviour {
 		
 		if(isSpecialAttack()) {
 			Camera.main.audio.volume = 1.0f;
-			GUI.Label(new Rect(0, 75, Screen.width, Screen.height-75), string.Empty, superAttackIndictatorStyle);
+			GUI.Label(new Rect(0, 75, Screen.width, Screen.height-75), string.Empty, superAttackIndicatorStyle);
 		} else {
 			Camera.main.audio.volume = 0.8f;
 		}
@@ -342,12 +342,12 @@ public class ConductorScript : MonoBehaviour {
 				PC.SendMessage("checkTornadoAttack");
 				break;
 			case 101: //EVENT_SLASH_ATTACK_ON
-				iLightningAttack++;
+				iSlashAttack++;
 				break;
 			case 102: //EVENT_SLASH_ATTACK_OFF
-				iLightningAttack--;
-				if(iLightningAttack < 0) {
-					iLightningAttack = 0;
+				iSlashAttack--;
+				if(iSlashAttack < 0) {
+					iSlashAttack = 0;
 				}
 				break;
 			case 201: //EVENT_SMASH_ATTACK_START
@@ -483,7 +483,7 @@ public class ConductorScript : MonoBehaviour {
 		iSmashAttack = 0;
 		iBlockAttack = 0;
 		iBasicAttack = 0;
-		iLightningAttack = 0;
+		iSlashAttack = 0;
 		
 		destroyAllEnemies();
 		
@@ -769,7 +769,7 @@ public class ConductorScript : MonoBehaviour {
 	}
 	
 	public bool isSlashSpecialAttack() {
-		return iLightningAttack > 0; //Lightning replaced with slash
+		return iSlashAttack > 0; //Lightning replaced with slash
 	}
 	
 	public bool isSmashSpecialAttack() {
@@ -829,7 +829,7 @@ public class ConductorScript : MonoBehaviour {
 	}
 	
 	public void resetSpecialAttack() {
-		iLightningAttack = 0;
+		iSlashAttack = 0;
 	}
 	
 	public float getTimelineSeconds() {

@@ -41,11 +41,11 @@ public class directorPrototype : MonoBehaviour {
 	
 	void beat () {
 	
-		GameObject[] hasEnemies = GameObject.FindGameObjectsWithTag("EnemyWaiting");
+		GameObject[] waitingEnemies = GameObject.FindGameObjectsWithTag("EnemyWaiting");
 		string animID = "beat" + Random.Range(0, 5);
 	
-		for(int i=0;i<hasEnemies.Length;i++){
-			hasEnemies[i].animation.Play(animID);
+		for(int i=0;i<waitingEnemies.Length;i++){
+			waitingEnemies[i].animation.Play(animID);
 		}
 	}
 	

@@ -674,10 +674,10 @@ public class directorTutorial : MonoBehaviour {
 		}
 		
 		
-		float dist1 = Vector3.Distance(wp.transform.position, enemy.transform.position);
-		float dist2 = Vector3.Distance(wp.transform.position, PC.transform.position);
+		float enemyDistance = Vector3.Distance(wp.transform.position, enemy.transform.position);
+		float playerDistance = Vector3.Distance(wp.transform.position, PC.transform.position);
 		
-		return dist1 < 1 && dist2 > 15;
+		return enemyDistance < 1 && playerDistance > 15;
 	}
 
     private IEnumerator handleCollider(GameObject enemy){

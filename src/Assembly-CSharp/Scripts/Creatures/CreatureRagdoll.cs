@@ -36,12 +36,12 @@ public class CreatureRagdoll : MonoBehaviour
 	
 	private void addForceToJoin(string jointName)
 	{
-		int		iJoin	= 0;
+		int		iJoint	= 0;
 		
-		while (jointNames[iJoin] != jointName)
-			iJoin++;
+		while (jointNames[iJoint] != jointName)
+			iJoint++;
 		
-		Rigidbody 		rb = joints[iJoin].GetComponent(typeof(Rigidbody)) as Rigidbody;
+		Rigidbody 		rb = joints[iJoint].GetComponent(typeof(Rigidbody)) as Rigidbody;
 		
 		rb.AddForce(-Vector3.up * 100);
 	}

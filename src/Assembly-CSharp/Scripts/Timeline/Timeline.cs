@@ -143,15 +143,15 @@ public class Timeline
 	
 	public TimelineEvent getAttacks()
 	{
-		TimelineEvent		test		= first;
+		TimelineEvent		tleCurrent		= first;
 		TimelineEvent		timeline	= null;
 		TimelineEvent		timelineEnd	= null;
 		
 		
-		while (test != null) {
+		while (tleCurrent != null) {
 			// Copy timeline
-			if (test.getEvent() == Events.EVENT_DUMMY ||test.getEvent() == Events.EVENT_ATTACK_COMBO || test.getEvent() == Events.EVENT_ATTACK_SMASH || test.getEvent() == Events.EVENT_ATTACK_SLASH ||test.getEvent() == Events.EVENT_ATTACK_BLOCK ||test.getEvent() == Events.EVENT_ATTACK_BASIC){
-				TimelineEvent ev	= test.copy();
+			if (tleCurrent.getEvent() == Events.EVENT_DUMMY ||tleCurrent.getEvent() == Events.EVENT_ATTACK_COMBO || tleCurrent.getEvent() == Events.EVENT_ATTACK_SMASH || tleCurrent.getEvent() == Events.EVENT_ATTACK_SLASH ||tleCurrent.getEvent() == Events.EVENT_ATTACK_BLOCK ||tleCurrent.getEvent() == Events.EVENT_ATTACK_BASIC){
+				TimelineEvent ev	= tleCurrent.copy();
 				
 				if (timeline != null) {
 					timelineEnd.next	= ev;
@@ -162,9 +162,9 @@ public class Timeline
 				
 				timelineEnd	= ev;
 			}
-			else if (test.getEvent() == Events.EVENT_ATTACK_TORNADO_START) {
-				float		fStart		= test.getSeconds();
-				TimelineEvent	tornadoEnd	= test;
+			else if (tleCurrent.getEvent() == Events.EVENT_ATTACK_TORNADO_START) {
+				float		fStart		= tleCurrent.getSeconds();
+				TimelineEvent	tornadoEnd	= tleCurrent;
 				
 				while (tornadoEnd.getEvent() != Events.EVENT_ATTACK_TORNADO_END) {
 					tornadoEnd = tornadoEnd.next;
@@ -190,7 +190,7 @@ public class Timeline
 				timelineEnd = timelineEnd.next;
 			}
 						
-			test = test.next;
+			tleCurrent = tleCurrent.next;
 		}
 		
 		return timeline;

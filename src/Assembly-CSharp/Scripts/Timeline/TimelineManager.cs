@@ -124,12 +124,12 @@ public class TimelineManager : MonoBehaviour
 	
 	public void rebuildTimeline() 
 	{
-		TimelineEvent		go	= goEvent;
+		TimelineEvent		tle	= goEvent;
 		
-		while (go != null) {
-			GameObject		target	= go.getGameObject();
+		while (tle != null) {
+			GameObject		target	= tle.getGameObject();
 			target.light.intensity = 1;
-			go						= go.next;
+			tle						= tle.next;
 		}
 		
 		recentAttackEvent	= attackEvent;
@@ -198,23 +198,23 @@ public class TimelineManager : MonoBehaviour
 
 	public void cleanUpTornadoEvent(float timelineSeconds)
 	{
-		TimelineEvent		test	= attackEvent;
+		TimelineEvent		tle	= attackEvent;
 
-		while (test != null && (test.getSeconds() < timelineSeconds && test.getEvent() != Events.EVENT_ATTACK_TORNADO)) {
-			test		= test.next;
+		while (tle != null && (tle.getSeconds() < timelineSeconds && tle.getEvent() != Events.EVENT_ATTACK_TORNADO)) {
+			tle		= tle.next;
 		}
 		
-		TimelineEvent		temp2	= test;
+		TimelineEvent		tornadoStart	= tle;
 		
-		while (test != null && test.getEvent() == Events.EVENT_ATTACK_TORNADO) {
-			GameObject go = test.getGameObject();
+		while (tle != null && tle.getEvent() == Events.EVENT_ATTACK_TORNADO) {
+			GameObject go = tle.getGameObject();
 			go.light.intensity = 0;
-			test		= test.next;
+			tle		= tle.next;
 		}
 		
-		if (test != null) test.getGameObject().light.intensity = 0;
+		if (tle != null) tle.getGameObject().light.intensity = 0;
 		
-		temp2.next	= test.next;
+		tornadoStart.next	= tle.next;
 	}
 	
 }

@@ -111,10 +111,10 @@ public class PlayerControl : MonoBehaviour {
 		// Move to.
 		} else if (v != 0 || h != 0) {
 			lookAt(v, h);
-			GameObject wrappointObject = new GameObject();
-			wrappointObject.transform.position = determineDirection(v, h);
-			CC.setMoveTo(wrappointObject, performingTornadoAttack ? tornadoAttackSpeed :  moveSpeed * 2, moveSpeed, gameObject);
-			Destroy(wrappointObject);
+			GameObject waypointObject = new GameObject();
+			waypointObject.transform.position = determineDirection(v, h);
+			CC.setMoveTo(waypointObject, performingTornadoAttack ? tornadoAttackSpeed :  moveSpeed * 2, moveSpeed, gameObject);
+			Destroy(waypointObject);
 		// Reset player to idle.
 		} else if (!currentTarget) {
 			CC.setIdle();
