@@ -95,7 +95,7 @@ public class ConductorScript : MonoBehaviour {
 	
 	void Start() {
 		Screen.showCursor = false;
-		PC = GameObject.FindWithTag("Player") as GameObject;
+		PC = GameObject.FindWithTag("Player");
 		
 		//Prepare styles
 		header = new GUIStyle();
@@ -288,8 +288,7 @@ public class ConductorScript : MonoBehaviour {
 	}
 	
 	public void performEvent(TimelineEvent tlEvent) {
-		int iEvent = tlEvent.getEvent();
-		switch(iEvent) {
+		switch(tlEvent.getEvent()) {
 			case 2: //EVENT_MODERATE
 				handOutStates = tlEvent.getParameter() == 1;
 				break;
@@ -467,8 +466,7 @@ public class ConductorScript : MonoBehaviour {
 		handOutStates = false;
 		
 		//Destroy timeline
-		Component tempTimeline = GetComponent(sTimeline);
-		Destroy(tempTimeline);
+		Destroy(GetComponent(sTimeline));
 		
 		Camera.main.audio.Stop();
 		Camera.main.audio.time = 0;

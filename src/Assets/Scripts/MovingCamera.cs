@@ -7,7 +7,7 @@ public class MovingCamera : MonoBehaviour
 	
 	void Update ()
 	{
-		PC = (PC ? PC : GameObject.FindWithTag("Player")) as GameObject;
+		PC = PC ? PC : GameObject.FindWithTag("Player");
 		GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 		GameObject attacker = null;
 		

@@ -198,11 +198,9 @@ public class CreatureControl : MonoBehaviour
 	
 	public void rotateTo(Vector3 rotate)
 	{
-		float		f	= 0;
-		
 		rotate.y	= transform.position.y;
 		transform.LookAt(rotate);
-		transform.rotation = new Quaternion(f, transform.rotation.y, transform.rotation.z, transform.rotation.w);
+		transform.rotation = new Quaternion(0, transform.rotation.y, transform.rotation.z, transform.rotation.w);
 
 		
 	}

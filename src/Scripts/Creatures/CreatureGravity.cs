@@ -30,8 +30,7 @@ public class CreatureGravity : MonoBehaviour
 		if (!bActive)
 			return;
 		
-		float		speed				= gravitySpeed;
-		verticalSpeed					-= speed;
+		verticalSpeed					-= gravitySpeed;
 	
 		if (verticalSpeed < gravityMax)
 			verticalSpeed = gravityMax;

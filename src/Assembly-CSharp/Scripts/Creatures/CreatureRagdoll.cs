@@ -17,10 +17,9 @@ public class CreatureRagdoll : MonoBehaviour
 	{
 		
 		Rigidbody[]		rigidbodies		= GetComponentsInChildren<Rigidbody>();
-		bool			bKinematic		= !bActive;
 		
 		for (int i = 0; i < rigidbodies.Length; i++) {
-			rigidbodies[i].isKinematic				= bKinematic;
+			rigidbodies[i].isKinematic				= !bActive;
 			rigidbodies[i].detectCollisions			= bActive;
 		}
 	}

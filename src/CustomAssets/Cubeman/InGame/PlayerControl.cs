@@ -259,7 +259,7 @@ public class PlayerControl : MonoBehaviour {
 	// Perform a normal attack.
 	private void performNormalAttack() {
 		// First, check if the player really wants to attack a target.
-		GameObject target = enemyHighlight != null ? enemyHighlight : (currentTarget ? currentTarget : determineTarget() as GameObject);
+		GameObject target = enemyHighlight != null ? enemyHighlight : (currentTarget ? currentTarget : determineTarget());
 
 		// Now, kill the bastard.
 		if (target) {
@@ -309,8 +309,8 @@ public class PlayerControl : MonoBehaviour {
 				GameObject attacker = hit.collider.gameObject.tag == "Enemy" ? hit.collider.gameObject : conductor.getClosestAttacker(2);
 				if (attacker) {
 					attacker.SendMessage("die");
-					attacker.SendMessage("addForce", transform.TransformDirection(Vector3.forward) * (float)Random.Range(500, 750));
-					attacker.SendMessage("addForce", transform.TransformDirection(Vector3.up) * (float)Random.Range(100, 150));		
+					attacker.SendMessage("addForce", transform.TransformDirection(Vector3.forward) * Random.Range(500, 750));
+					attacker.SendMessage("addForce", transform.TransformDirection(Vector3.up) * Random.Range(100, 150));		
 					CC.setCurrentSpeed(0);
 				}
 			}
@@ -357,17 +357,16 @@ public class PlayerControl : MonoBehaviour {
 		// Let the dude do his thing.
 		
 		
-		float smashDistance = attackSmashDistance;
-		Vector3 pos = transform.TransformPoint(Vector3.forward * smashDistance);
+		Vector3 pos = transform.TransformPoint(Vector3.forward * attackSmashDistance);
 		Debug.DrawLine(transform.position, pos);
 		GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 		Debug.DrawLine(transform.position, pos, Color.red);					
 		for (int i = 0; i < enemies.Length; i++) {
-			if (Vector3.Distance(enemies[i].transform.position, pos) < smashDistance) {
+			if (Vector3.Distance(enemies[i].transform.position, pos) < attackSmashDistance) {
 				conductor.addScore(Score.SCORE_KILL_SMASH, enemies[i].transform.position);
 				enemies[i].SendMessage("die");
-				enemies[i].SendMessage("addForce", transform.TransformDirection(Vector3.forward) * (float)Random.Range(750, 950));
-				enemies[i].SendMessage("addForce", transform.TransformDirection(Vector3.up) * (float)Random.Range(200, 350));					
+				enemies[i].SendMessage("addForce", transform.TransformDirection(Vector3.forward) * Random.Range(750, 950));
+				enemies[i].SendMessage("addForce", transform.TransformDirection(Vector3.up) * Random.Range(200, 350));					
 			}
 		}
 		// Smash attack sound.
@@ -409,8 +408,8 @@ public class PlayerControl : MonoBehaviour {
 			if (distance < attackTornadoDistance) {
 				conductor.addScore(Score.SCORE_KILL_TORNADO, enemies[i].transform.position);
 				enemies[i].SendMessage("die");
-				enemies[i].SendMessage("addForce", transform.TransformDirection(Vector3.up) * (float)Random.Range(1000, 1750));
-				enemies[i].SendMessage("addForce", transform.TransformDirection(Vector3.forward * (float)Random.Range(0,360)));
+				enemies[i].SendMessage("addForce", transform.TransformDirection(Vector3.up) * Random.Range(1000, 1750));
+				enemies[i].SendMessage("addForce", transform.TransformDirection(Vector3.forward * Random.Range(0,360)));
 			}
 		}
 		
@@ -424,8 +423,8 @@ public class PlayerControl : MonoBehaviour {
             Debug.Log("Combohit: " + iComboHit);
 			conductor.addScore(100, currentTarget.transform.position);
 			currentTarget.SendMessage("die");
-			currentTarget.SendMessage("addForce", transform.TransformDirection(Vector3.forward) * (float)Random.Range(500 * iComboHit, 750 * iComboHit));
-			currentTarget.SendMessage("addForce", transform.TransformDirection(Vector3.up) * (float)Random.Range(100, 150));
+			currentTarget.SendMessage("addForce", transform.TransformDirection(Vector3.forward) * Random.Range(500 * iComboHit, 750 * iComboHit));
+			currentTarget.SendMessage("addForce", transform.TransformDirection(Vector3.up) * Random.Range(100, 150));
 
 			currentTarget = null;
 			CC.setIdle();
@@ -466,7 +465,7 @@ public class PlayerControl : MonoBehaviour {
 			SendMessage("playAttackSound");
 			CC.setCurrentSpeed(moveSpeed / 2);
 			currentTarget.SendMessage("hit", 1 + noPreviousAttacks);
-			currentTarget.SendMessage("addForce", transform.TransformDirection(Vector3.forward) * (float)Random.Range(200, 300));
+			currentTarget.SendMessage("addForce", transform.TransformDirection(Vector3.forward) * Random.Range(200, 300));
 			state = States.STATE_IDLE;
 			
 			currentTarget = null;			

@@ -27,7 +27,7 @@ public class SongBuilder : MonoBehaviour {
 				
 				float currentTime = audio.time;
 				int precision = 1000;
-				currentTime = Mathf.Round(currentTime * (float)precision);
+				currentTime = Mathf.Round(currentTime * precision);
 				currentTime = currentTime / precision;
 
 				stringScript += ";" + currentTime + "-" + eventName + ":";
