@@ -289,17 +289,17 @@ public class ConductorScript : MonoBehaviour {
 	
 	public void performEvent(TimelineEvent tlEvent) {
 		switch(tlEvent.getEvent()) {
-			case 2: //EVENT_MODERATE
+			case Events.EVENT_MODERATE:
 				handOutStates = tlEvent.getParameter() == 1;
 				break;
-			case 3: //EVENT_SPAWN
+			case Events.EVENT_SPAWN:
 				spawnEnemies = tlEvent.getParameter() == 1;
 				break;
-			case 8: //EVENT_TAG_TIME
+			case Events.EVENT_TAG_TIME:
 				taggedSeconds = tlEvent.getSeconds();
 				Debug.Log("Tagged");
 				break;
-			case 9: //EVENT_GOTO_TIME
+			case Events.EVENT_GOTO_TIME:
 				iComboAttack = 0;
 				iTornadoAttack = 0;
 				iSmashAttack = 0;
@@ -310,96 +310,96 @@ public class ConductorScript : MonoBehaviour {
 				timelineSeconds = taggedSeconds;
 				timelinemanager.SendMessage("rebuildTimeline");
 				break;
-			case 10: //EVENT_ANNOUNCEMENT
+			case Events.EVENT_ANNOUNCEMENT:
 				announcement = timeline.getAnnouncement(tlEvent.getParameter());
 				announcementColor = 0.0f;
 				break;
-			case 11: //EVENT_ENEMY_NUMBERS
+			case Events.EVENT_ENEMY_NUMBERS:
 				minEnemies = tlEvent.getParameter();
 				break;
-			case 401: //EVENT_ATTACK_COMBO_START
+			case Events.EVENT_ATTACK_COMBO_START:
 				iComboAttack++;
 				break;
-			case 402: //EVENT_ATTACK_COMBO_END
+			case Events.EVENT_ATTACK_COMBO_END:
 				iComboAttack--;
 				if(iComboAttack < 0) {
 					iComboAttack = 0;
 				}
 				break;
-			case 302: //EVENT_TORNADO_ATTACK_ON
+			case Events.EVENT_TORNADO_ATTACK_ON:
 				iTornadoAttack++;
 				break;
-			case 303: //EVENT_TORNADO_ATTACK_OFF
+			case Events.EVENT_TORNADO_ATTACK_OFF:
 				iTornadoAttack--;
 				if(iTornadoAttack < 0) {
 					iTornadoAttack = 0;
 				}
 				PC.SendMessage("checkTornadoAttack");
 				break;
-			case 304: //EVENT_ATTACK_TORNADO_END
+			case Events.EVENT_ATTACK_TORNADO_END:
 				PC.SendMessage("endTornadoAttack");
 				PC.SendMessage("checkTornadoAttack");
 				break;
-			case 101: //EVENT_SLASH_ATTACK_ON
+			case Events.EVENT_SLASH_ATTACK_ON:
 				iSlashAttack++;
 				break;
-			case 102: //EVENT_SLASH_ATTACK_OFF
+			case Events.EVENT_SLASH_ATTACK_OFF:
 				iSlashAttack--;
 				if(iSlashAttack < 0) {
 					iSlashAttack = 0;
 				}
 				break;
-			case 201: //EVENT_SMASH_ATTACK_START
+			case Events.EVENT_SMASH_ATTACK_START:
 				iSmashAttack++;
 				break;
-			case 202: //EVENT_SMASH_ATTACK_END
+			case Events.EVENT_SMASH_ATTACK_END:
 				iSmashAttack--;
 				if(iSmashAttack < 0) {
 					iSmashAttack = 0;
 				}
 				break;
-			case 500: //EVENT_ATTACK_BLOCK
+			case Events.EVENT_ATTACK_BLOCK:
 				if(enemyTimed) {
 					enemyTimed.SendMessage("attack", false);
 				}
 				break;
-			case 501: //EVENT_ATTACK_BLOCK_START
+			case Events.EVENT_ATTACK_BLOCK_START:
 				iBlockAttack++;
 				break;
-			case 502: //EVENT_ATTACK_BLOCK_END
+			case Events.EVENT_ATTACK_BLOCK_END:
 				iBlockAttack--;
 				if(iBlockAttack < 0) {
 					iBlockAttack = 0;
 				}
 				break;
-			case 503: //EVENT_ATTACK_BLOCK_ENEMY
+			case Events.EVENT_ATTACK_BLOCK_ENEMY:
 				isTimedEnemyAttack = true;
 				fNextAttack = -1;
 				break;
-			case 601: //EVENT_ATTACK_BASIC_START
+			case Events.EVENT_ATTACK_BASIC_START:
 				iBasicAttack++;
 				break;
-			case 602: //EVENT_ATTACK_BASIC_END
+			case Events.EVENT_ATTACK_BASIC_END:
 				iBasicAttack--;
 				if(iBasicAttack < 0) {
 					iBasicAttack = 0;
 				}
 				break;
-			case 200:
-			case 400:
-			case 600:
+			case Events.EVENT_ATTACK_SMASH:
+			case Events.EVENT_ATTACK_COMBO:
+			case Events.EVENT_ATTACK_BASIC:
 				if(playSoundOnBeat) {
 					PC.SendMessage("checkAttack");
 				}
 				director.SendMessage("beat");
 				break;
-			case 999: //EVENT_SONG_END
+			case Events.EVENT_SONG_END:
 				
 				timelineManager.rotateTo = 0.0f;
 				PC.SendMessage("setCanMove", false);
 				PC.SendMessage("setIdle");
 				break;
-			case 1000: //EVENT_GAME_END
+			case Events.EVENT_GAME_END:
 				SendMessage("fadeOut");
 				break;
 		}

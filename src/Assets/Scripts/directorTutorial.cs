@@ -22,9 +22,9 @@ public class directorTutorial : MonoBehaviour {
     private string message;
     private float messageCharacters;
 
-    private static int TUTORIAL_MOVEMENT = 1;
-    private static int TUTORIAL_TIMING = 2;
-    private static int TUTORIAL_ATTACK = 3;
+    private const int TUTORIAL_MOVEMENT = 1;
+    private const int TUTORIAL_TIMING = 2;
+    private const int TUTORIAL_ATTACK = 3;
 
     // Moving
     private string buttonContent = "Next >>";
@@ -81,13 +81,13 @@ public class directorTutorial : MonoBehaviour {
                     setupTutorialAttack(1);
                 }
                 break;
-            case 1: // Movement
+            case TUTORIAL_MOVEMENT:
                 checkTutorialMovement();
                 break;
-            case 2: // Timing
+            case TUTORIAL_TIMING:
                 checkTutorialTiming();
                 break;
-            case 3: // Attack
+            case TUTORIAL_ATTACK:
                 checkTutorialAttack();
                 break;
         }
@@ -298,7 +298,7 @@ public class directorTutorial : MonoBehaviour {
             
             case 8:
                 message = "You mistimed your attack. Wait until your cursor lights up. Try again.";
-                buttonNext = true;;
+                buttonNext = true;
                 buttonNextStep = 7;
                 conductor.pauseGame();
                 messageCharacters = message.Length;
@@ -437,7 +437,7 @@ public class directorTutorial : MonoBehaviour {
             
             case 8:
                 message = "You mistimed your attack. Wait until your cursor lights up. Try again.";
-                buttonNext = true;;
+                buttonNext = true;
                 buttonNextStep = 5;
                 conductor.pauseGame();
                 messageCharacters = message.Length;
@@ -493,7 +493,7 @@ public class directorTutorial : MonoBehaviour {
             
             case 14:
                 message = "You mistimed your attack. Wait until your cursor lights up, then hold down the left mouse button. Try again.";
-                buttonNext = true;;
+                buttonNext = true;
                 buttonNextStep = 12;
                 conductor.pauseGame();
                 messageCharacters = message.Length;

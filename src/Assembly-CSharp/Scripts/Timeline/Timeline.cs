@@ -134,7 +134,7 @@ public class Timeline
 		TimelineEvent		te = currentEvent;
 		
 		if (te == null)
-			te = new TimelineEvent(100000000000000f, -1);
+			te = new TimelineEvent(100000000000000f, Events.EVENT_DUMMY);
 		else
 			currentEvent	= currentEvent.next;
 		

@@ -421,7 +421,7 @@ public class PlayerControl : MonoBehaviour {
 		if (performingComboAttack) {
             iComboHit = iComboHit > 3 ? 3 : iComboHit;
             Debug.Log("Combohit: " + iComboHit);
-			conductor.addScore(100, currentTarget.transform.position);
+			conductor.addScore(Score.SCORE_HIT, currentTarget.transform.position);
 			currentTarget.SendMessage("die");
 			currentTarget.SendMessage("addForce", transform.TransformDirection(Vector3.forward) * Random.Range(500 * iComboHit, 750 * iComboHit));
 			currentTarget.SendMessage("addForce", transform.TransformDirection(Vector3.up) * Random.Range(100, 150));
