@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The rules, branches and error paths that the jobs rest on.
+// The rules, branches and error paths that the game rests on.
 public class RuleTests {
 	private static List<float> secondsOf(List<TimelineEvent> list, int iEvent) {
 		return list.FindAll(e => e.getEvent() == iEvent).ConvertAll(e => (float) System.Math.Round(e.getSeconds(), 3));

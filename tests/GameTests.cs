@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// One test a job of the game, each through the scene that the example builds.
-public class JobTests {
+// One test for each thing the game does, each through the scene that the example builds.
+public class GameTests {
 	[Fact]
 	public void mainMenuDriftsAnimatesAndPlayLoadsTheSong() {
 		Play.start("menu");
